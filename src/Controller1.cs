@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Controller1 : MonoBehaviour
+{
+    private Vector2 moveVector;
+    public float speed;
+    private Transform tf;
+    
+    
+
+    void Start()
+    {
+        tf = GetComponent<Transform>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The axes are scaled into moveVector, but this script never applies the vector to the
+        // transform.
+        moveVector.x = Input.GetAxis("LeftJoystickX_P2") * speed;
+        moveVector.y = Input.GetAxis("LeftJoystickY_P2") * speed;
+    }
+}
