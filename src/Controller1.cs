@@ -16,9 +16,8 @@ public class Controller1 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The axes are scaled into moveVector, but this script never applies the vector to the
-        // transform.
         moveVector.x = Input.GetAxis("LeftJoystickX_P2") * speed;
         moveVector.y = Input.GetAxis("LeftJoystickY_P2") * speed;
+        tf.position += (Vector3)moveVector * Time.deltaTime;
     }
 }

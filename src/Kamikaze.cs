@@ -7,7 +7,7 @@ public class Kamikaze : MonoBehaviour
     public float speed;
     public float deathTimer = 5;
     
-    void Start()
+    void Awake()
     {
         tf = GetComponent<Transform>();
         // The projectile expires after deathTimer seconds.

@@ -24,6 +24,7 @@ public class MenuFunctions : MonoBehaviour
     }
     public void QuitButton()
     {
+        Application.Quit();
     }
 
     public void StopParticles(ParticleSystem ps)

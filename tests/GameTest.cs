@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is static, so the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test afresh and builds the few objects it needs, as an inspector would set them.</summary>
+public abstract class GameTest
+{
+    protected GameTest() => Host.Reset();
+
+    protected static T Add<T>(string name, float x = 0, float y = 0) where T : Component, new()
+    {
+        var g = new GameObject(name);
+        g.transform.position = new Vector3(x, y, 0);
+        return g.AddComponent<T>();
+    }
+
+    /// <summary>Gives the object a box, and a body unless it is a trigger.</summary>
+    protected static T Solid<T>(T c, bool trigger = false) where T : Component
+    {
+        c.gameObject.AddComponent<BoxCollider2D>().isTrigger = trigger;
+        if (!trigger)
+        {
+            c.gameObject.AddComponent<Rigidbody2D>();
+        }
+        return c;
+    }
+
+    protected static AudioManager Audio()
+    {
+        AudioManager audio = Add<AudioManager>("AudioManager");
+        audio.SFXPlayer = audio.gameObject.AddComponent<AudioSource>();
+        audio.musicPlayer = audio.gameObject.AddComponent<AudioSource>();
+        audio.audioObjectArray = new[] { "Beep", "Boost", "Death", "Attack", "GameOver", "Victory", "Music", "WakaWaka" }
+            .Select(n => new AudioManager.AudioObject { clipName = n, audioClip = new AudioClip { name = n } }).ToArray();
+        return audio;
+    }
+
+    protected static int Played(string clip) => Host.Sounds.Count(s => s.clip == clip);
+
+    protected static PlayerMover Player(Colors color = Colors.Red, float x = 0, float y = 0)
+    {
+        PlayerMover player = Solid(Add<PlayerMover>("Player", x, y));
+        player.myColor = color;
+        player.baseSpeed = 6;
+        player.boostedSpeed = 12;
+        player.maxViruses = 10;
+        player.animWalk = player.gameObject.AddComponent<Animator>();
+        return player;
+    }
+
+    protected static Infected FollowerPrefab(Colors color)
+    {
+        Infected follower = Host.Prefab("Follower").AddComponent<Infected>();
+        Solid(follower).gameObject.AddComponent<SpriteRenderer>();
+        follower.myColor = color;
+        follower.speed = 3;
+        follower.aggroRange = 4;
+        follower.stopDistance = 1.5f;
+        follower.maxDistance = 20;
+        return follower;
+    }
+
+    protected static Uninfected Unit(float x, float y)
+    {
+        Uninfected unit = Solid(Add<Uninfected>("Uninfected", x, y));
+        unit.redPrefab = FollowerPrefab(Colors.Red);
+        unit.bluePrefab = FollowerPrefab(Colors.Blue);
+        return unit;
+    }
+}
