@@ -192,10 +192,12 @@ static class Program
     {
         Player(Colors.Red, -4, 0);
         Player(Colors.Blue, 4, 0, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.RightArrow);
+        // The team managers count their tiles before the white one judges them.
+        FloorManager redTeam = Thing("RedFloor", 0, 0).AddComponent<FloorManager>();
+        FloorManager blueTeam = Thing("BlueFloor", 0, 0).AddComponent<FloorManager>();
+        (redTeam.myColor, blueTeam.myColor) = (Colors.Red, Colors.Blue);
         FloorManager white = Thing("WhiteFloor", 0, 0).AddComponent<FloorManager>();
-        white.myColor = Colors.White;
-        (white.redTeam, white.blueTeam) = (Thing("RedFloor", 0, 0).AddComponent<FloorManager>(), Thing("BlueFloor", 0, 0).AddComponent<FloorManager>());
-        (white.redTeam.myColor, white.blueTeam.myColor) = (Colors.Red, Colors.Blue);
+        (white.myColor, white.redTeam, white.blueTeam) = (Colors.White, redTeam, blueTeam);
         white.redWin = Hidden(Thing("RedWins", 0, 4, "Red Wins"));
         white.blueWin = Hidden(Thing("BlueWins", 0, 4, "Blue Wins"));
         foreach (var (x, y) in new[] { (-2, 0), (0, 2), (2, 0) })

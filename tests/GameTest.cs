@@ -40,13 +40,25 @@ public abstract class GameTest
 
     protected static int Played(string clip) => Host.Sounds.Count(s => s.clip == clip);
 
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+    protected static T Pad<T>(string name, float x = 0, float y = 0) where T : Component, new()
+        => Solid(Add<T>(name, x, y), trigger: true);
+
+    protected static GameObject Hidden(string name)
+    {
+        var g = new GameObject(name);
+        g.SetActive(false);
+        return g;
+    }
+
     protected static PlayerMover Player(Colors color = Colors.Red, float x = 0, float y = 0)
     {
         PlayerMover player = Solid(Add<PlayerMover>("Player", x, y));
         player.myColor = color;
         player.baseSpeed = 6;
         player.boostedSpeed = 12;
-        player.maxViruses = 10;
+        player.maxViruses = 19;
         player.animWalk = player.gameObject.AddComponent<Animator>();
         return player;
     }
@@ -61,6 +73,32 @@ public abstract class GameTest
         follower.stopDistance = 1.5f;
         follower.maxDistance = 20;
         return follower;
+    }
+
+    /// <summary>Makes followers at the player, and runs the frame in which they join it.</summary>
+    protected static Infected[] Followers(PlayerMover player, int count)
+    {
+        Infected prefab = FollowerPrefab(player.myColor);
+        Infected[] made = Enumerable.Range(0, count)
+            .Select(_ => Object.Instantiate(prefab, player.transform.position, default)).ToArray();
+        Host.Frame();
+        return made;
+    }
+
+    protected static Kamikaze ShotPrefab()
+    {
+        Kamikaze shot = Solid(Host.Prefab("Kamikaze").AddComponent<Kamikaze>(), trigger: true);
+        shot.speed = 6;
+        return shot;
+    }
+
+    /// <summary>An antivirus under a parent, as it must sit.</summary>
+    protected static Antivirus Antivirus(float x, float y)
+    {
+        Antivirus antivirus = Solid(Add<Antivirus>("Antivirus", x, y));
+        antivirus.transform.SetParent(new GameObject("Parent").transform);
+        (antivirus.aggroRange, antivirus.speed, antivirus.killCap) = (3, 3, 2);
+        return antivirus;
     }
 
     protected static Uninfected Unit(float x, float y)
