@@ -131,8 +131,13 @@ public class GameModeTests : GameTest
     }
 
     [Fact]
-    public void AntivirusPatrolsTheWaypointsOnItsParentsFromATenthOfASecond()
+    public void PatrolWalksTheWaypointsOfItsPlayerOrParentsFromATenthOfASecond()
     {
+        PlayerMover player = Player(x: 20);
+        Waypoint mark = Add<Waypoint>("Waypoint", 20, 2);
+        mark.transform.SetParent(player.transform);
+        WaypointMove guard = Followers(player, 1)[0].gameObject.AddComponent<WaypointMove>();
+
         Waypoint far = Add<Waypoint>("Far", 6, 0);
         Waypoint near = Add<Waypoint>("Near", 3, 0);
         near.transform.SetParent(far.transform);
@@ -145,6 +150,7 @@ public class GameModeTests : GameTest
         Assert.Equal(0, antivirus.transform.position.x);
         Host.Frames(60);
         Assert.Equal(new[] { near, far }, patrol.waypoints);
+        Assert.Equal(new[] { mark }, guard.waypoints);
         Assert.False(patrol.isMovingForward);
         Assert.InRange(antivirus.transform.position.x, 5, 6.1f);
     }
