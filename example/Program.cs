@@ -192,7 +192,6 @@ static class Program
     {
         Player(Colors.Red, -4, 0);
         Player(Colors.Blue, 4, 0, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.RightArrow);
-        // The team managers count their tiles before the white one judges them.
         FloorManager redTeam = Thing("RedFloor", 0, 0).AddComponent<FloorManager>();
         FloorManager blueTeam = Thing("BlueFloor", 0, 0).AddComponent<FloorManager>();
         (redTeam.myColor, blueTeam.myColor) = (Colors.Red, Colors.Blue);

@@ -24,8 +24,8 @@ public class CameraFollow : MonoBehaviour
         if (!player)
         {
             players = FindObjectsOfType<PlayerMover>();
-            // With no players left, GameOver runs every frame, replaying its sound each time.
-            if (players.Length == 0)
+            // With no players left, GameOver runs once, while its screen is still hidden.
+            if (players.Length == 0 && !gameOverScreen.activeSelf)
             {
                 GameOver();
             }

@@ -31,6 +31,9 @@ public class FloorManager : MonoBehaviour
         {
             if (floorPieces.Length == 0 && !gameOver)
             {
+                // The team managers may not have updated yet this frame, so their tiles are counted now.
+                redTeam.floorPieces = redTeam.GetComponentsInChildren<ColorChangingFloors>();
+                blueTeam.floorPieces = blueTeam.GetComponentsInChildren<ColorChangingFloors>();
                 if (redTeam.floorPieces.Length > blueTeam.floorPieces.Length)
                 {
                     redWin.SetActive(true);

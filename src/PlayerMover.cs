@@ -174,6 +174,7 @@ public class PlayerMover : MonoBehaviour
         
         
         // base movment functions
+        animWalk.SetBool("Moving", false);
         if (Input.GetKey(upKey))
         {
             // Keys are not exclusive, so diagonals move on both axes. shotDirection keeps the last
@@ -203,10 +204,9 @@ public class PlayerMover : MonoBehaviour
 
 
         // Shooting functionS
-        if (Input.GetKeyDown(shootButton))
+        if (Input.GetKeyDown(shootButton) && myViruses.Length > 0)
         {
-            // Each shot spends the newest follower. With no followers the index is -1 and this
-            // throws.
+            // Each shot spends the newest follower, so none is fired without one.
             Destroy(myViruses[myViruses.Length - 1].gameObject);
             
             GameObject bullet = Instantiate(kamikazePrefab, tf.position, tf.rotation);

@@ -24,7 +24,7 @@ public class SpawnNode : MonoBehaviour
                 // Destroyed spawns compare equal to null here; dropping them frees room under
                 // spawnMax.
                 if (spawnedObjects[x] == null){
-                    spawnedObjects.RemoveAt(x);
+                    spawnedObjects.RemoveAt(x--);
                 }
             }
 

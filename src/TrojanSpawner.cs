@@ -8,6 +8,7 @@ public class TrojanSpawner : MonoBehaviour
 {
     public GameObject trojan;
     GameObject tspawner;
+    bool counting;
     public float trojanSpawnTimer = 10f;
 
     // Start is called before the first frame update
@@ -20,9 +21,10 @@ public class TrojanSpawner : MonoBehaviour
     {
         SceneManager.GetActiveScene();
         // Only in the "MyDocuments 1" scene does this object move to the spawn point and start the
-        // countdown.
-        if(SceneManager.GetActiveScene().name == "MyDocuments 1")
+        // countdown, once.
+        if(SceneManager.GetActiveScene().name == "MyDocuments 1" && !counting)
         {
+            counting = true;
             tspawner = GameObject.Find("TrojanSpaqwnpoint");
             transform.position = tspawner.transform.position;
             StartCoroutine(TrojanSpawnCountdown(trojanSpawnTimer));

@@ -34,7 +34,7 @@ public class WaypointMove : MonoBehaviour
     // Use this for initialization
     IEnumerator Start()
     {
-        // Waypoints and tf are assigned only after this 0.1 second wait.
+        // Waypoints and tf are assigned only after this 0.1 second wait; Update waits for tf.
         yield return new WaitForSeconds(.1f);
         //assign reference so we dont have to use .GetComponent<Transform>() repeatedly
         tf = GetComponent<Transform>();
@@ -70,7 +70,7 @@ public class WaypointMove : MonoBehaviour
         }
 
 
-        if(isMoving && !isChasing)
+        if(isMoving && !isChasing && tf)
         {
             // pingPong and stopAtEnd can leave the index one past either end; e.g. with 4
             // waypoints, 4 becomes 3 and -1 becomes 0.

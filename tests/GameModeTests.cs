@@ -13,10 +13,10 @@ public class GameModeTests : GameTest
         Audio();
         red = Player(Colors.Red, -5, 5);
         blue = Player(Colors.Blue, 5, 5);
-        // The team managers count their tiles before the white one judges them.
+        // The white manager updates first, so it judges before the team managers count this frame.
+        white = Add<FloorManager>("WhiteFloor");
         (FloorManager redTeam, FloorManager blueTeam) = (Add<FloorManager>("RedFloor"), Add<FloorManager>("BlueFloor"));
         (redTeam.myColor, blueTeam.myColor) = (Colors.Red, Colors.Blue);
-        white = Add<FloorManager>("WhiteFloor");
         (white.myColor, white.redTeam, white.blueTeam) = (Colors.White, redTeam, blueTeam);
         (white.redWin, white.blueWin) = (Hidden("RedWins"), Hidden("BlueWins"));
         ColorChangingFloors[] made = Enumerable.Range(0, tiles).Select(i => Pad<ColorChangingFloors>("Tile", i * 3)).ToArray();
@@ -125,7 +125,10 @@ public class GameModeTests : GameTest
         Host.Frames(2);
         Assert.True(trojan.activeSelf);
         Assert.Equal(new Vector3(5, 1, 0), trojan.transform.position);
-        Player(x: 5, y: 1);
+        trojan.transform.position = new Vector3(8, 1, 0);
+        Host.Frames(2);
+        Assert.Equal(new Vector3(8, 1, 0), trojan.transform.position);
+        Player(x: 8, y: 1);
         Host.Frames(2);
         Assert.Equal("Tro-Jan", Scene);
     }
@@ -146,7 +149,10 @@ public class GameModeTests : GameTest
         antivirus.killCap = 1;
         WaypointMove patrol = antivirus.gameObject.AddComponent<WaypointMove>();
         (patrol.moveState, patrol.moveSpeed, patrol.proximity) = (WaypointMove.MoveState.pingPong, 6, 0.2f);
+        var log = new System.IO.StringWriter();
+        System.Console.SetError(log);
         Host.Frames(6);
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal(0, antivirus.transform.position.x);
         Host.Frames(60);
         Assert.Equal(new[] { near, far }, patrol.waypoints);

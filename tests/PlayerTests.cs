@@ -198,9 +198,9 @@ public class PlayerRuleTests : GameTest
         Host.Frames(2);
         Assert.Equal(new Vector3(2, 0, -10), camera.transform.position);
         player.Lose();
-        Host.Frames(2);
+        Host.Frames(3);
         Assert.True(camera.gameOverScreen.activeSelf);
-        Assert.True(Played("GameOver") > 0);
+        Assert.Equal(1, Played("GameOver"));
     }
 
     [Fact]
