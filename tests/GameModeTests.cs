@@ -149,9 +149,11 @@ public class GameModeTests : GameTest
         antivirus.killCap = 1;
         WaypointMove patrol = antivirus.gameObject.AddComponent<WaypointMove>();
         (patrol.moveState, patrol.moveSpeed, patrol.proximity) = (WaypointMove.MoveState.pingPong, 6, 0.2f);
+        System.IO.TextWriter error = System.Console.Error;
         var log = new System.IO.StringWriter();
         System.Console.SetError(log);
         Host.Frames(6);
+        System.Console.SetError(error);
         Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal(0, antivirus.transform.position.x);
         Host.Frames(60);
