@@ -5,7 +5,7 @@ using UnityEngine.Events;
 public class MenuFunctions : MonoBehaviour
 {
     public ParticleSystem playButton;
-    private bool yes = true;
+    private bool withChildren = true;
 
     void Start()
     {
@@ -31,6 +31,6 @@ public class MenuFunctions : MonoBehaviour
     {
         // Passing true also stops child systems, and StopEmittingAndClear removes particles
         // already alive.
-        ps.Stop(yes, ParticleSystemStopBehavior.StopEmittingAndClear);
+        ps.Stop(withChildren, ParticleSystemStopBehavior.StopEmittingAndClear);
     }
 }

@@ -10,7 +10,7 @@ public class OnTriggerOverride : OnTrigger
     public ParticleSystem ones;
     public ParticleSystem zeroes;
 
-    private bool yes = true;
+    private bool withChildren = true;
     
     
     private void Start()
@@ -39,8 +39,8 @@ public class OnTriggerOverride : OnTrigger
     {
         base.OnTriggerExit2D();
         // Leaving stops both systems and clears their live particles, including children.
-        ones.Stop(yes, ParticleSystemStopBehavior.StopEmittingAndClear);
-        zeroes.Stop(yes, ParticleSystemStopBehavior.StopEmittingAndClear);
+        ones.Stop(withChildren, ParticleSystemStopBehavior.StopEmittingAndClear);
+        zeroes.Stop(withChildren, ParticleSystemStopBehavior.StopEmittingAndClear);
     }
 
     public void Ones()
