@@ -29,8 +29,8 @@ public class WaypointMove : MonoBehaviour
     public bool isMoving = true;
 
 
-    Infected myself;
-    Antivirus alsoMe;
+    Infected infected;
+    Antivirus antivirus;
     // Use this for initialization
     IEnumerator Start()
     {
@@ -38,16 +38,16 @@ public class WaypointMove : MonoBehaviour
         yield return new WaitForSeconds(.1f);
         //assign reference so we dont have to use .GetComponent<Transform>() repeatedly
         tf = GetComponent<Transform>();
-        myself = GetComponent<Infected>();
-        alsoMe = GetComponent<Antivirus>();
+        infected = GetComponent<Infected>();
+        antivirus = GetComponent<Antivirus>();
 
-        if(myself)
+        if(infected)
         {
             // Infected units patrol the waypoints under their player's object.
-            waypoints = myself.player.gameObject.GetComponentsInChildren<Waypoint>();
+            waypoints = infected.player.gameObject.GetComponentsInChildren<Waypoint>();
         }
 
-        if(alsoMe)
+        if(antivirus)
         {
             // Antivirus units use waypoints on this object and its parents; if both components
             // exist, this assignment wins.
@@ -58,15 +58,15 @@ public class WaypointMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (alsoMe)
+        if (antivirus)
         {
-            isChasing = alsoMe.isChasing;
+            isChasing = antivirus.isChasing;
         }
 
         // Checked after Antivirus, so attacking overrides isChasing when both components exist.
-        if(myself)
+        if(infected)
         {
-            isChasing = myself.attacking;
+            isChasing = infected.attacking;
         }
 
 
@@ -99,7 +99,7 @@ public class WaypointMove : MonoBehaviour
                         {
                             currentWaypoint++;
 
-                            //when the waypoint reaches its max, chJance direction to stop 
+                            //when the waypoint reaches its max, change direction or stop 
                             if (currentWaypoint > waypoints.Length - 1)
                             {
                                 // loop wraps to the first waypoint, pingPong reverses and relies
