@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class TrojanSpawner : MonoBehaviour
 {
     public GameObject trojan;
-    GameObject tspawner;
+    GameObject spawnPoint;
     bool counting;
     public float trojanSpawnTimer = 10f;
 
@@ -19,14 +19,13 @@ public class TrojanSpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        SceneManager.GetActiveScene();
         // Only in the "MyDocuments 1" scene does this object move to the spawn point and start the
         // countdown, once.
         if(SceneManager.GetActiveScene().name == "MyDocuments 1" && !counting)
         {
             counting = true;
-            tspawner = GameObject.Find("TrojanSpaqwnpoint");
-            transform.position = tspawner.transform.position;
+            spawnPoint = GameObject.Find("TrojanSpaqwnpoint");
+            transform.position = spawnPoint.transform.position;
             StartCoroutine(TrojanSpawnCountdown(trojanSpawnTimer));
         }
     }
