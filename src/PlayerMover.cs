@@ -283,7 +283,7 @@ public class PlayerMover : MonoBehaviour
         running = true;
         yield return new WaitForSeconds(respawnTime);
         running = false;
-        spawnLocation = new Vector3(0, 0, 0);
+        spawnLocation = Vector3.zero;
         
     }
 }

@@ -35,6 +35,6 @@ public class SinglePlayer : MonoBehaviour
         // Leaving the trigger stops this coroutine, so the scene loads only after three unbroken
         // seconds inside.
         yield return new WaitForSeconds(3);
-        Play("Program_Files"); ;
+        Play("Program_Files");
     }
 }

@@ -31,6 +31,6 @@ public class TurfWarLoad : MonoBehaviour
         // Loads only if the player stays in the trigger for three seconds; exiting stops this
         // coroutine.
         yield return new WaitForSeconds(3);
-        War("TurfWar"); ;
+        War("TurfWar");
     }
 }
